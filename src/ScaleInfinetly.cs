@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Grows the subject by a fixed step each frame and scales the texture to match.
+/// </summary>
+public class ScaleInfinetly : MonoBehaviour
+{
+    public float scaleByX;
+    public float scaleByY;
+    public float scaleByZ;
+
+    public float scaleTextureMultiplier;
+
+    public float beginScaleX;
+    public float beginScaleY;
+    public float beginScaleZ;
+
+    public bool ends;
+
+    public float endScaleX;
+    public float endScaleY;
+    public float endScaleZ;
+
+    public GameObject subject;
+    public Transform subjectTransform;
+    public Material subjectTexture;
+
+    private Vector3 scaleBy = Vector3.zero;
+
+    private Vector3 startLocation = Vector3.zero;
+    private Vector3 scaleDirection = Vector3.zero;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        startLocation = subjectTransform.position - (subjectTransform.localScale / 2);
+        // Subtracting startLocation from itself gives zero, so this is just the normalized
+        // original scale.
+        scaleDirection = ((startLocation - startLocation) + subjectTransform.localScale).normalized;
+        // startLocation uses the scale from before this reset.
+        subjectTransform.localScale = new Vector3(beginScaleX, beginScaleY, beginScaleZ);
+
+        scaleBy.x = scaleByX;
+        scaleBy.y = scaleByY;
+        scaleBy.z = scaleByZ;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Growth continues while any axis is below its end, or forever when ends is false, so axes
+        // can go past their end.
+        if (subjectTransform.localScale.x < endScaleX || subjectTransform.localScale.y < endScaleY || subjectTransform.localScale.z < endScaleZ || !ends)
+        {
+            subjectTransform.localScale += scaleBy;
+            // The material asset is shared, so every user of it gets the new tiling.
+            subjectTexture.mainTextureScale = new Vector3(subjectTransform.localScale.x, subjectTransform.localScale.z) * scaleTextureMultiplier;
+        }
+    }
+
+    private void OnDrawGizmos()
+    {
+        // The ray's second argument is a direction, so adding startLocation tilts it.
+        Gizmos.DrawRay(new Ray(startLocation, startLocation + scaleBy));
+    }
+}
