@@ -31,11 +31,9 @@ public class Fade : MonoBehaviour
 
     public void FadeIn(float from, float to, float fadeBy)
     {
-        // The colour is applied before the new values are stored, so this call uses the previous
-        // start alpha.
-        image.color = new Color(red, green, blue, start);
         start = from;
         end = to;
         fade = fadeBy;
+        image.color = new Color(red, green, blue, start);
     }
 }

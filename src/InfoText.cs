@@ -44,8 +44,7 @@ public class InfoText : MonoBehaviour
         }
         try
         {
-            // These are quaternion components, not Euler angles, so each stays within -1 to 1.
-            rotation.text = string.Format(format, "ROT", tracked.localRotation.x, tracked.localRotation.y, tracked.localRotation.z);
+            rotation.text = string.Format(format, "ROT", tracked.localEulerAngles.x, tracked.localEulerAngles.y, tracked.localEulerAngles.z);
         }
         catch (Exception e)
         {

@@ -64,9 +64,8 @@ public class Player : MonoBehaviour
         }
 
         // Shake on move
-        if (Input.GetAxisRaw("Vertical") > 0 || Input.GetAxisRaw("Horizontal") > 0)
+        if (Input.GetAxisRaw("Vertical") != 0 || Input.GetAxisRaw("Horizontal") != 0)
         {
-            // Only positive axis input counts, so moving back or left gives no shake.
             shake = (float)Math.Sin(amount * speed * run) * shakeIntensity;
         }
         else

@@ -60,7 +60,6 @@ public class ScaleInfinetly : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        // The ray's second argument is a direction, so adding startLocation tilts it.
-        Gizmos.DrawRay(new Ray(startLocation, startLocation + scaleBy));
+        Gizmos.DrawRay(new Ray(startLocation, scaleBy));
     }
 }

@@ -25,6 +25,7 @@ public class ShowIfOnCamera : MonoBehaviour
         // A copy is made so fading one wall leaves others with the same material unchanged.
         Material thisWallMaterial = Instantiate(material);
         material = thisWallMaterial;
+        render.material = material;
 
         color = material.color;
     }

@@ -48,7 +48,7 @@ public class SpawnRecursively : MonoBehaviour
     [Space(20)]
     public GameObject spawnObjectAtEnd;
 
-    private List<Vector3> map = new List<Vector3>();
+    private PointMap map = new PointMap();
 
     private int multiplier;
 

@@ -27,8 +27,7 @@ public class SpawnSelf : MonoBehaviour
         change.y = gapY;
         change.z = gapZ;
 
-        // The <= bound makes amount + 1 copies, so amount 3 gives 4.
-        for (int i = 0; i <= amount; i++)
+        for (int i = 0; i < amount; i++)
         {
             Instantiate(spawn, spawnat.position, spawnat.rotation);
             spawnat.position = spawnat.position + change;
