@@ -13,10 +13,10 @@ string line;
 while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 {
     bool gizmos = false;
+    Menu menu = Scenes.Find("Menu")?.GetComponent<Menu>();
     foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
     {
         string[] pair = word.Split('=');
-        Menu menu = Scenes.Find("Menu")?.GetComponent<Menu>();
         switch (pair[0])
         {
             // The project's input settings.
