@@ -17,8 +17,10 @@ public class KeyLogger : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.M))
         {
-            // Unlocks the cursor so the menu can be used after mouse look locked it.
+            // Unlocks the cursor so the menu can be used after mouse look locked it, and unpauses
+            // so the next game is not frozen.
             Cursor.lockState = CursorLockMode.None;
+            Time.timeScale = 1;
             SceneManager.LoadScene("Menu");
         }
         if (Input.GetKeyDown(KeyCode.Q))

@@ -48,8 +48,9 @@ public class Player : MonoBehaviour
     {
         // Rotation
         turn.x += Input.GetAxisRaw("Mouse X");
-        // Raw mouse deltas add up without limit; pitch is clamped only after speed scaling.
+        // Kept within the pitch clamp below, so moving the mouse back turns the view at once.
         turn.y += Input.GetAxisRaw("Mouse Y");
+        turn.y = Mathf.Clamp(turn.y, -90 / speed, 90 / speed);
 
         // Update Position
         UpdateMovement();
@@ -114,7 +115,7 @@ public class Player : MonoBehaviour
                 tr.rotation * Vector3.right * Input.GetAxisRaw("Horizontal") * speed * run;
 
         // Moves player
-        rb.MovePosition(rb.position + (newPos * speed * Time.fixedDeltaTime));
+        rb.MovePosition(rb.position + (newPos * speed * Time.deltaTime));
 
         // Clamp pitch between -90 and 90 degrees
         if (rot.x > 90)

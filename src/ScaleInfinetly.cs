@@ -43,6 +43,10 @@ public class ScaleInfinetly : MonoBehaviour
         scaleBy.x = scaleByX;
         scaleBy.y = scaleByY;
         scaleBy.z = scaleByZ;
+
+        // A copy for this subject, so the shared material asset keeps its tiling.
+        subjectTexture = Instantiate(subjectTexture);
+        subject.GetComponent<Renderer>().material = subjectTexture;
     }
 
     // Update is called once per frame
@@ -53,7 +57,6 @@ public class ScaleInfinetly : MonoBehaviour
         if (subjectTransform.localScale.x < endScaleX || subjectTransform.localScale.y < endScaleY || subjectTransform.localScale.z < endScaleZ || !ends)
         {
             subjectTransform.localScale += scaleBy;
-            // The material asset is shared, so every user of it gets the new tiling.
             subjectTexture.mainTextureScale = new Vector3(subjectTransform.localScale.x, subjectTransform.localScale.z) * scaleTextureMultiplier;
         }
     }

@@ -35,8 +35,7 @@ public class ShowIfOnCamera : MonoBehaviour
     {
         if (render.isVisible)
         {
-            // Color alpha runs from 0 to 1, so 255 is simply fully opaque.
-            color.a = 255f;
+            color.a = 1f;
         } else {
             color.a = 0;
         }

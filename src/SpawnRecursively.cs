@@ -64,9 +64,11 @@ public class SpawnRecursively : MonoBehaviour
             spawnObjectAtEndAmount = -1;
         }
 
-        // Moves the prefab's own transform as a cursor, so later copies start from where the last
-        // grid ended.
-        spawnat = spawn.transform;
+        // Moves a cursor of its own from where the prefab stands, so later copies start from where
+        // the last grid ended and the prefab keeps its position and rotation.
+        spawnat = new GameObject(spawn.name + " Cursor").transform;
+        spawnat.position = spawn.transform.position;
+        spawnat.rotation = spawn.transform.rotation;
 
         // Setup gap, to make it easier to change in the unity editor
         change.x = gap.x;

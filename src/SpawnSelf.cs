@@ -19,9 +19,10 @@ public class SpawnSelf : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // This is the prefab's own transform, so moving it also moves the prefab's stored
-        // position.
-        spawnat = spawn.transform;
+        // A cursor of its own, so moving it leaves the prefab's stored position as it is.
+        spawnat = new GameObject(spawn.name + " Cursor").transform;
+        spawnat.position = spawn.transform.position;
+        spawnat.rotation = spawn.transform.rotation;
 
         change.x = gapX;
         change.y = gapY;

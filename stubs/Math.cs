@@ -39,6 +39,11 @@ namespace UnityEngine
         public override string ToString() => $"({x}, {y}, {z})";
     }
 
+    public static class Mathf
+    {
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+    }
+
     public struct Vector2
     {
         public float x;

@@ -20,6 +20,7 @@ public class GameTests
     {
         Scenes.Register();
         Time.timeScale = 1;
+        Time.unscaledDeltaTime = 0.02f;
         Application.quitRequested = false;
     }
 
@@ -76,6 +77,7 @@ public class GameTests
         maze.loop = true;
         PlayerLoop.Frame();
         Assert.Equal(110, walls.Count);
+        Assert.Equal(start, maze.spawn.transform.position);
 
         PlayerLoop.Load("Main");
         maze = Find<SpawnRecursively>("Maze");
@@ -110,6 +112,12 @@ public class GameTests
         Input.buttons.Add("Run");
         PlayerLoop.Frame();
         AssertNear(before + tr.rotation * Vector3.forward * 0.12f, tr.position);
+        // Twice the frame length, twice the step.
+        before = tr.position;
+        Time.unscaledDeltaTime = 0.04f;
+        Input.axes["Vertical"] = 1;
+        PlayerLoop.Frame();
+        AssertNear(before + tr.rotation * Vector3.forward * 0.16f, tr.position);
 
         Input.axes["Horizontal"] = -1;
         PlayerLoop.Frame();
@@ -122,6 +130,10 @@ public class GameTests
         PlayerLoop.Frame();
         Assert.Equal(90, tr.localEulerAngles.y, 3);
         Assert.Equal(90, player.CamTr.localEulerAngles.x, 3);
+        // Moving back from past the limit turns the view at once.
+        Input.axes["Mouse Y"] = 10;
+        PlayerLoop.Frame();
+        Assert.Equal(70, player.CamTr.localEulerAngles.x, 3);
 
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
@@ -155,8 +167,10 @@ public class GameTests
 
         Press(KeyCode.Q);
         Assert.True(Application.quitRequested);
+        Press(KeyCode.P);
         Press(KeyCode.M);
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal("Menu", PlayerLoop.sceneName);
     }
 
@@ -186,10 +200,10 @@ public class GameTests
         walls[0].isVisible = false;
         PlayerLoop.Frame();
         Assert.Equal(0, walls[0].material.color.a);
-        Assert.Equal(255, walls[1].material.color.a);
+        Assert.Equal(1, walls[1].material.color.a);
         walls[0].isVisible = true;
         PlayerLoop.Frame();
-        Assert.Equal(255, walls[0].material.color.a);
+        Assert.Equal(1, walls[0].material.color.a);
     }
 
     [Fact]
@@ -224,6 +238,7 @@ public class GameTests
         lamps.loop = true;
         PlayerLoop.Frame();
         Assert.Equal(6, Lamps().Count());
+        Assert.Equal(Vector3.zero, lamps.spawn.transform.position);
     }
 
     [Fact]
