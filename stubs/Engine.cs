@@ -31,7 +31,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
 
         // A frame of the stand-in takes no real time: the host sets its length.
         public static float unscaledDeltaTime = 0.02f;
