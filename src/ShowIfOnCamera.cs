@@ -23,8 +23,7 @@ public class ShowIfOnCamera : MonoBehaviour
     void Start()
     {
         // A copy is made so fading one wall leaves others with the same material unchanged.
-        Material thisWallMaterial = Instantiate(material);
-        material = thisWallMaterial;
+        material = Instantiate(material);
         render.material = material;
 
         color = material.color;
