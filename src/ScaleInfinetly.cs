@@ -34,9 +34,7 @@ public class ScaleInfinetly : MonoBehaviour
     void Start()
     {
         startLocation = subjectTransform.position - (subjectTransform.localScale / 2);
-        // Subtracting startLocation from itself gives zero, so this is just the normalized
-        // original scale.
-        scaleDirection = ((startLocation - startLocation) + subjectTransform.localScale).normalized;
+        scaleDirection = subjectTransform.localScale.normalized;
         // startLocation uses the scale from before this reset.
         subjectTransform.localScale = new Vector3(beginScaleX, beginScaleY, beginScaleZ);
 
